@@ -1,0 +1,30 @@
+// Stand-in for the Unity engine: scenes are set up in code by the host, which registers each by name.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>The objects of the loaded scene. A prefab is kept out of it until copied.</summary>
+        public static readonly List<GameObject> objects = new List<GameObject>();
+        public static readonly Dictionary<string, Action> setups = new Dictionary<string, Action>();
+        public static string loadedScene { get; private set; }
+
+        public static void LoadScene(string sceneName)
+        {
+            foreach (GameObject gameObject in objects.ToArray())
+            {
+                Object.Destroy(gameObject);
+            }
+            loadedScene = sceneName;
+            setups[sceneName]();
+        }
+
+        public static GameObject Prefab(GameObject gameObject)
+        {
+            objects.Remove(gameObject);
+            return gameObject;
+        }
+    }
+}
