@@ -47,7 +47,7 @@ public class GameTests
 
     static void Put(Component body, float x, float y) => body.transform.position = new Vector2(x, y);
 
-    void Explode(Transform target, float x, float y)
+    static void Collide(Transform target, float x, float y)
     {
         Put(target, x, y);
         target.gameObject.SendMessage("OnCollisionEnter2D", new Collision2D());
@@ -156,7 +156,7 @@ public class GameTests
         Run(1, KeyCode.S);
         RedThrows();
         Run(3);
-        Explode(bomb, -2.5f, 0.25f);
+        Collide(bomb, -2.5f, 0.25f);
         Assert.False(bomb);
         Assert.False(GameObject.Find("Crate"));
         Assert.False(green.canMove);
@@ -172,11 +172,11 @@ public class GameTests
     [Fact]
     public void CollisionOnUnarmedBombOrBeforeItsFuseDoesNothing()
     {
-        Explode(bomb, 3, 0.25f);
+        Collide(bomb, 3, 0.25f);
         RedThrows();
-        Explode(bomb, 3, 0.25f);
+        Collide(bomb, 3, 0.25f);
         Run(1);
-        Explode(bomb, 3, 0.25f);
+        Collide(bomb, 3, 0.25f);
         Assert.True(bomb);
         Assert.True(red.canMove);
     }
