@@ -16,8 +16,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             Input.Hold(keys);
-            List<MonoBehaviour> behaviours = SceneManager.objects.Where(o => o.activeSelf)
-                .SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            List<MonoBehaviour> behaviours = SceneManager.ActiveComponents<MonoBehaviour>();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
                 behaviour.started = true;

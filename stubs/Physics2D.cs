@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: 2D colliders and the queries on them. No physics is simulated.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
@@ -77,18 +76,15 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        static IEnumerable<Collider2D> Colliders() =>
-            SceneManager.objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<Collider2D>()).ToList();
-
         /// <summary>Every collider of the scene's active objects that comes within radius of point.</summary>
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
-            Colliders().Where(c => c.Distance(point) <= radius).ToArray();
+            SceneManager.ActiveComponents<Collider2D>().Where(c => c.Distance(point) <= radius).ToArray();
 
         /// <summary>The nearest collider that the ray meets within distance, leaving out any that holds its origin.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
             RaycastHit2D nearest = new RaycastHit2D { distance = distance };
-            foreach (Collider2D collider in Colliders().Where(c => c.Distance(origin) > 0))
+            foreach (Collider2D collider in SceneManager.ActiveComponents<Collider2D>().Where(c => c.Distance(origin) > 0))
             {
                 float t = collider.Hit(origin, direction.normalized);
                 if (t <= nearest.distance)

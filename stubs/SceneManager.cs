@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: scenes are set up in code by the host, which registers each by name.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
@@ -20,6 +21,9 @@ namespace UnityEngine.SceneManagement
             loadedScene = sceneName;
             setups[sceneName]();
         }
+
+        /// <summary>The components of type T on the scene's active objects.</summary>
+        internal static List<T> ActiveComponents<T>() => objects.Where(o => o.activeSelf).SelectMany(o => o.components.OfType<T>()).ToList();
 
         public static GameObject Prefab(GameObject gameObject)
         {
