@@ -43,6 +43,8 @@ public class PlayerController : MonoBehaviour
     {
         RB = GetComponent<Rigidbody2D>();
         BoxCollider = GetComponent<BoxCollider2D>();
+        // The ground check's rays start inside this player's collider; they must not hit it.
+        Physics2D.queriesStartInColliders = false;
     }
 
     // Update is called once per frame

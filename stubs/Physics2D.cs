@@ -80,13 +80,16 @@ namespace UnityEngine
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) =>
             SceneManager.ActiveComponents<Collider2D>().Where(c => c.Distance(point) <= radius).ToArray();
 
-        /// <summary>The nearest collider that the ray meets within distance, leaving out any that holds its origin.</summary>
+        /// <summary>As in the engine, a ray hits a collider that holds its origin, at distance 0, unless this is set false.</summary>
+        public static bool queriesStartInColliders = true;
+
+        /// <summary>The nearest collider that the ray meets within distance.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {
             RaycastHit2D nearest = new RaycastHit2D { distance = distance };
-            foreach (Collider2D collider in SceneManager.ActiveComponents<Collider2D>().Where(c => c.Distance(origin) > 0))
+            foreach (Collider2D collider in SceneManager.ActiveComponents<Collider2D>().Where(c => queriesStartInColliders || c.Distance(origin) > 0))
             {
-                float t = collider.Hit(origin, direction.normalized);
+                float t = collider.Distance(origin) > 0 ? collider.Hit(origin, direction.normalized) : 0;
                 if (t <= nearest.distance)
                 {
                     nearest = new RaycastHit2D { collider = collider, distance = t };
