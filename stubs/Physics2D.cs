@@ -12,7 +12,7 @@ namespace UnityEngine
         /// <summary>How far the point lies from the shape; 0 inside it or on its edge.</summary>
         internal abstract float Distance(Vector2 point);
 
-        /// <summary>How far along the unit direction the ray from origin enters the shape; infinity if never.</summary>
+        /// <summary>How far along the unit direction the ray from origin enters the shape; 0 if it starts inside, infinity if never.</summary>
         internal abstract float Hit(Vector2 origin, Vector2 direction);
     }
 
@@ -61,7 +61,12 @@ namespace UnityEngine
         {
             Vector2 m = origin - (Vector2)transform.position;
             float b = m.x * direction.x + m.y * direction.y;
-            float t = -b - MathF.Sqrt(b * b - (m.x * m.x + m.y * m.y - radius * radius));
+            float c = m.x * m.x + m.y * m.y - radius * radius;
+            if (c <= 0)
+            {
+                return 0;
+            }
+            float t = -b - MathF.Sqrt(b * b - c);
             return t >= 0 ? t : float.PositiveInfinity;
         }
     }
@@ -89,7 +94,7 @@ namespace UnityEngine
             RaycastHit2D nearest = new RaycastHit2D { distance = distance };
             foreach (Collider2D collider in SceneManager.ActiveComponents<Collider2D>().Where(c => queriesStartInColliders || c.Distance(origin) > 0))
             {
-                float t = collider.Distance(origin) > 0 ? collider.Hit(origin, direction.normalized) : 0;
+                float t = collider.Hit(origin, direction.normalized);
                 if (t <= nearest.distance)
                 {
                     nearest = new RaycastHit2D { collider = collider, distance = t };
