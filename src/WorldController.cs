@@ -53,25 +53,25 @@ public class WorldController : MonoBehaviour
 
         // Green counts +1 and red -1. Both links or neither give 0, so the score moves only while
         // exactly one link holds.
-        int _t = 0;
+        int _linkBalance = 0;
         if (transmissionGreen)
         {
-            _t += 1;
+            _linkBalance += 1;
         }
         if (transmissionRed)
         {
-            _t -= 1;
+            _linkBalance -= 1;
         }
 
-        if(_t == 1)
+        if(_linkBalance == 1)
         {
             transmission = Transmission.green;
         }
-        if(_t == -1)
+        if(_linkBalance == -1)
         {
             transmission = Transmission.red;
         }
-        if(_t == 0)
+        if(_linkBalance == 0)
         {
             transmission = Transmission.none;
         }
