@@ -38,9 +38,9 @@ public class Broadcaster : MonoBehaviour
                 // including those appended by CheckBroadcaster.
                 List<Vector3> positions = new List<Vector3>();
                 positions.Add(transform.position);
-                foreach(Transform _t in contactedBroadcasters)
+                foreach(Transform _contacted in contactedBroadcasters)
                 {
-                    positions.Add(_t.transform.position);
+                    positions.Add(_contacted.transform.position);
                 }
 
                 GetComponent<LineRenderer>().positionCount = positions.Count;
